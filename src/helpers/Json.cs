@@ -1,0 +1,22 @@
+using zenlanix.modeles;
+using Microsoft.JSInterop;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
+
+namespace zenlanix.helpers
+{
+    public static class Json
+    {
+        public static T createfromjsonstream<T>(this Stream stream)
+        {
+            var opts = new JsonSerializerOptions
+            {
+                WriteIndented = true
+            };
+            // WriteIndented has no effect when reading; the cast throws if the result cannot
+            // convert to T.
+            return (T)JsonSerializer.Deserialize(stream, typeof(T), opts);
+        }
+    }
+}
