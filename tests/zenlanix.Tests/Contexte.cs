@@ -29,3 +29,41 @@ public abstract class Contexte : BunitContext
         Infomasque.avancepardefaut = 0.3;
     }
 }
+
+/// <summary>
+/// PlayPage as the Router shows it, the player answering with a 640x360 video in a 1000x600 window.
+/// </summary>
+public abstract class ContextePlay : Contexte
+{
+    protected IRenderedComponent<zenlanix.Pages.PlayPage> play = null!;
+
+    protected ContextePlay()
+    {
+        JSInterop.Setup<int>("videowidth").SetResult(640);
+        JSInterop.Setup<int>("videoheight").SetResult(360);
+        JSInterop.Setup<int>("getinnerWidth").SetResult(1000);
+        JSInterop.Setup<int>("getinnerHeight").SetResult(600);
+        JSInterop.Setup<int>("getoffsetheight", "tablecreation").SetResult(100);
+        JSInterop.Setup<int>("playerclientwidth").SetResult(880);
+        JSInterop.Setup<int>("playerclientheight").SetResult(500);
+        play = Render<zenlanix.Pages.PlayPage>();
+    }
+
+    protected void clic(string texte) =>
+        play.FindAll("button").First(b => b.TextContent.Trim() == texte).Click();
+
+    protected void videochargee() => play.Find("#videoplayer").TriggerEvent("onloadeddata", EventArgs.Empty);
+
+    protected void temps(double secondes) => play.InvokeAsync(() => zenlanix.Pages.PlayPage.statictimechanged(secondes));
+
+    /// <summary>Masks made through "nouveau" at each time, the last one left selected.</summary>
+    protected void masques(params double[] instants)
+    {
+        videochargee();
+        foreach (var t in instants)
+        {
+            temps(t);
+            clic("nouveau");
+        }
+    }
+}
