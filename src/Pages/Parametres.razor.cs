@@ -104,6 +104,7 @@ public class Parametres : ComponentBase
         }
         catch (Exception)
         {
+            succeeded = false;
         }
         if (succeeded) 
         { 
