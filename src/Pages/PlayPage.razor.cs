@@ -666,9 +666,9 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
 
             }
             // Loaded masks may arrive in any order. They are sorted before the first one is
-            // selected.
+            // selected. A file that is neither format changes nothing.
             sortmasquelist();
-            if (karadata.masquelist.Count!= 0)
+            if (has_succeeded && karadata.masquelist.Count!= 0)
             {
                 // Selects the earliest mask and seeks the player to its time.
                 videomasque.infomasque = karadata.masquelist[0];
@@ -743,10 +743,10 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
                 val /= 10;
                 newmask.attime = val;
                 VideoPlayer.currenttime = val;
-                // The new mask is selected by its appended position, which also seeks the player
-                // to it.
-                comboselectmasque = karadata.masquelist.Count - 1;
+                // The list is sorted, then the new mask is selected by its position there, which
+                // also seeks the player to it.
                 sortmasquelist();
+                comboselectmasque = karadata.masquelist.IndexOf(newmask);
             }
             else
             {
@@ -987,8 +987,8 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
                 // The static JS-invokable methods below all go through pageinstance. They can only
                 // work after this first render has set it.
                 pageinstance = this;
-                // Line selection changes made inside the overlay re-render this page, so the line
-                // editor appears or hides.
+                // Line selection changes made inside the overlay re-render this page and the overlay,
+                // so the line editor and the overlay's menu appear or hide.
                 Ligne.onselect = ligneselectionchanged;
                 com.masquesidebar = true;
                 com.hidenavmenu = true;
@@ -1000,6 +1000,7 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
         void ligneselectionchanged()
         {
             StateHasChanged();
+            videomasque?.updaterender();
         }
 
         async void inputvideoclick()
