@@ -56,12 +56,14 @@ public class LecteurTests : ContextePlay
     public void le_coin_haut_gauche_bascule_edition_et_visualisation()
     {
         videochargee();
+        // Without the panel the video has the whole window, 1000 x 600.
+        JSInterop.Setup<int>("getoffsetheight", "tablecreation").SetResult(0);
         play.FindAll(".masque rect")[0].Click();
-        Assert.Empty(play.FindAll("#tablecreation"));
-        Assert.False(Ligne.modecreation);
+        play.WaitForAssertion(() => Assert.Empty(play.FindAll("#tablecreation")));
+        play.WaitForAssertion(() => Assert.Equal(1000, JSInterop.Invocations["setwidth"].Last().Arguments[1]));
 
         play.FindAll(".masque rect")[0].Click();
-        Assert.NotEmpty(play.FindAll("#tablecreation"));
+        play.WaitForAssertion(() => Assert.NotEmpty(play.FindAll("#tablecreation")));
     }
 
     [Fact]
