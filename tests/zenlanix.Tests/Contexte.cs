@@ -52,6 +52,11 @@ public abstract class ContextePlay : Contexte
     protected void clic(string texte) =>
         play.FindAll("button").First(b => b.TextContent.Trim() == texte).Click();
 
+    /// <summary>The "Instant" list as it shows the masks, and its selected index.</summary>
+    protected List<string> instants() => play.FindAll("#idcombomasque option").Select(o => o.TextContent).ToList();
+
+    protected string selection() => play.Find("#idcombomasque").GetAttribute("value")!;
+
     protected void videochargee() => play.Find("#videoplayer").TriggerEvent("onloadeddata", EventArgs.Empty);
 
     protected void temps(double secondes) => play.InvokeAsync(() => zenlanix.Pages.PlayPage.statictimechanged(secondes));

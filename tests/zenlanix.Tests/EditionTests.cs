@@ -6,10 +6,6 @@ namespace zenlanix.Tests;
 
 public class EditionTests : ContextePlay
 {
-    List<string> instants() => play.FindAll("#idcombomasque option").Select(o => o.TextContent).ToList();
-
-    string selection() => play.Find("#idcombomasque").GetAttribute("value")!;
-
     [Fact]
     public void nouveau_ajoute_un_masque_au_dixieme_et_y_va()
     {

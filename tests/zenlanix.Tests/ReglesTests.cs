@@ -7,10 +7,6 @@ namespace zenlanix.Tests;
 
 public class ReglesTests : ContextePlay
 {
-    List<string> instants() => play.FindAll("#idcombomasque option").Select(o => o.TextContent).ToList();
-
-    string selection() => play.Find("#idcombomasque").GetAttribute("value")!;
-
     /// <summary>The top of the line drawn on the overlay, which tells which mask is shown.</summary>
     string? ligneaffichee() => play.FindAll(".masque svg svg rect").FirstOrDefault()?.GetAttribute("y");
 
