@@ -86,10 +86,18 @@ public class Parametres : ComponentBase
     }
     async void loadfile(InputFileChangeEventArgs e)
     {
-        MemoryStream ms = new MemoryStream();
-        // OpenReadStream throws if the chosen file is larger than 512000 bytes, so bigger settings
-        // files are rejected here.
-        await e.File.OpenReadStream(512000).CopyToAsync(ms);
+        using MemoryStream ms = new MemoryStream();
+        try
+        {
+            // OpenReadStream throws if the chosen file is larger than 512000 bytes, so bigger
+            // settings files are rejected here and change nothing.
+            await using var fichier = e.File.OpenReadStream(512000);
+            await fichier.CopyToAsync(ms);
+        }
+        catch (IOException)
+        {
+            return;
+        }
          JsonSerializerOptions options = new JsonSerializerOptions();
         options.WriteIndented = true;
         

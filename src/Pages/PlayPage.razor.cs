@@ -330,7 +330,7 @@ inputmasque = (global::Microsoft.AspNetCore.Components.Forms.InputFile)__value; 
                 __builder2.OpenElement(214, "tr");
                 __builder2.AddAttribute(215, "b-mdd9oraces");
                 __builder2.OpenElement(216, "td");
-                __builder2.AddAttribute(217, "colspan", "=6");
+                __builder2.AddAttribute(217, "colspan", "6");
                 __builder2.AddAttribute(218, "align", "center");
                 __builder2.AddAttribute(219, "b-mdd9oraces");
                 __builder2.OpenElement(220, "div");
@@ -595,21 +595,32 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
             }
             set
             {
-                // The new time is applied to the mask and the player seeks there. The list is not
-                // re-sorted here.
+                // The new time is applied to the mask and the player seeks there. The list is
+                // re-sorted, and the selector follows the mask to its new place.
                 if (videomasque != null && videomasque.infomasque != null)
                 {
                     videomasque.infomasque.attime = value;
                     VideoPlayer.currenttime = value;
+                    sortmasquelist();
+                    _combomasqueselected = karadata.masquelist.IndexOf(videomasque.infomasque);
                 }
             }
         }
         async void loadjwk(InputFileChangeEventArgs e)
         {
             var o = e.File;
-            var ms = new MemoryStream();
-            // Reading stops with an exception when the file exceeds 512000 bytes.
-            await o.OpenReadStream(512000).CopyToAsync(ms);
+            using var ms = new MemoryStream();
+            try
+            {
+                // Reading stops with an exception when the file exceeds 512000 bytes, and the
+                // file is then refused and changes nothing.
+                await using var fichier = o.OpenReadStream(512000);
+                await fichier.CopyToAsync(ms);
+            }
+            catch (IOException)
+            {
+                return;
+            }
 
             var c = new global::System.Text.Json.JsonSerializerOptions();
             c.WriteIndented = true;

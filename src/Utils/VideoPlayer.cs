@@ -9,11 +9,18 @@ namespace zenlanix.Utils
 	   private static VideoPlayer instance = null;
         private static double timegot;
         /// <summary>
-        /// Fire-and-forget: timegot is updated only when the JavaScript call finishes.
+        /// Fire-and-forget: timegot is updated only when the JavaScript call finishes, and a call
+        /// that fails leaves it as it was.
         /// </summary>
         public static async void getcurrenttime()
         {
-            timegot = await js.InvokeAsync<double>("playergetcurrenttime");
+            try
+            {
+                timegot = await js.InvokeAsync<double>("playergetcurrenttime");
+            }
+            catch (Exception)
+            {
+            }
         }
         public static double currenttime {
 		get { 

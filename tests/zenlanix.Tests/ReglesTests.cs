@@ -48,6 +48,9 @@ public class ReglesTests : ContextePlay
         Assert.Equal(new[] { "0 -> 0", "1 -> 3", "2 -> 5" }, instants());
         Assert.Equal("1", selection());
         Assert.Equal("3", play.Find("input[step='0.1']").GetAttribute("value"));
+        play.Find("input[step='0.1']").Change("6");
+        Assert.Equal(new[] { "0 -> 0", "1 -> 5", "2 -> 6" }, instants());
+        Assert.Equal("2", selection());
 
         play.Find("#idcombomasque").Change("0");
         clic("supprimer");
