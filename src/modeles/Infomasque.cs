@@ -1,6 +1,7 @@
 using zenlanix.composantsrazor;
 using zenlanix.helpers;
 using Microsoft.JSInterop;
+using System.Text.Json.Serialization;
 
 namespace zenlanix.modeles
 {
@@ -46,6 +47,11 @@ namespace zenlanix.modeles
 	{
 		public Karadata() { }
 		public List<string> backgroundcolors { get; set; } = new List<string>();
+		/// <summary>
+		/// A mask file always holds this list, so a JSON object without it, such as a settings file,
+		/// is not read as one.
+		/// </summary>
+		[JsonRequired]
 		public List<Infomasque> masquelist { get; set; }
 		/// <summary>
 		/// Takes the current static font size when the instance is created.

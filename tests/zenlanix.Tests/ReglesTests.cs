@@ -97,6 +97,12 @@ public class ReglesTests : ContextePlay
         Assert.Equal(new[] { "0 -> 0", "1 -> 5" }, instants());
         Assert.Equal("1", selection());
         Assert.Equal(9, Ligne.fontsizepc);
+
+        // A settings file is not a mask file either.
+        charger("{\"anticipationpardefaut\": 0.75, \"couleurs\": [\"#111111\"]}");
+        play.WaitForState(() => play.RenderCount >= rendus + 4);
+        Assert.Equal(new[] { "0 -> 0", "1 -> 5" }, instants());
+        Assert.Equal(9, Ligne.fontsizepc);
     }
 
     [Theory]
