@@ -97,17 +97,6 @@ public class EditionTests : ContextePlay
     }
 
     [Fact]
-    public void le_menu_du_masque_donne_le_mode_de_la_ligne()
-    {
-        masques(0, 5);
-        clic("nouvelle");
-        play.Find("#idbindcontenuligne").Change("un deux trois");
-        play.Find(".masque input[value=mot]").Change("mot");
-        // The red centre line of editing, then a dash per word.
-        Assert.Equal(4, play.FindAll(".masque svg svg line").Count);
-    }
-
-    [Fact]
     public void la_taille_change_l_epaisseur_des_traits()
     {
         masques(0, 5);

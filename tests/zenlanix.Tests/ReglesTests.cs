@@ -106,9 +106,10 @@ public class ReglesTests : ContextePlay
     }
 
     [Theory]
+    [InlineData("mot", "un deux trois", 4, "")]
     [InlineData("lettre", "abc de", 6, "")]
     [InlineData("initiales", "bonjour le monde", 15, "BLM")]
-    public void les_modes_dessinent_le_texte(string mode, string texte, int traits, string initiales)
+    public void le_menu_du_masque_donne_le_mode_de_la_ligne(string mode, string texte, int traits, string initiales)
     {
         masques(0, 5);
         clic("nouvelle");
