@@ -898,7 +898,7 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
         /// player, and the file name is kept for naming the saved overlay.
         /// </summary>
         [JSInvokable]
-        public static Task<int> xxx(string url, string originalfilename)
+        public static Task<int> inputvideochanged(string url, string originalfilename)
         {
             videourl = url;
             pageinstance.videofilename = originalfilename;

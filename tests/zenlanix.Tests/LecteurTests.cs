@@ -15,7 +15,7 @@ public class LecteurTests : ContextePlay
         clic("charger");
         JSInterop.VerifyInvoke("clickinputfile");
 
-        play.InvokeAsync(() => PlayPage.xxx("blob:video", "clip.final.mp4"));
+        play.InvokeAsync(() => PlayPage.inputvideochanged("blob:video", "clip.final.mp4"));
         Assert.Equal("blob:video", JSInterop.VerifyInvoke("changesource").Arguments[0]);
 
         videochargee();
@@ -89,7 +89,7 @@ public class LecteurTests : ContextePlay
     [Fact]
     public void sauvegarder_telecharge_le_jwk()
     {
-        play.InvokeAsync(() => PlayPage.xxx("blob:video", "clip.final.mp4"));
+        play.InvokeAsync(() => PlayPage.inputvideochanged("blob:video", "clip.final.mp4"));
         masques(0, 2.5);
         clic("sauvegarder");
 

@@ -13,7 +13,7 @@ function preparejscode() {
     document.addEventListener("change", function (e) {
         if (e.target.id === "inputfile" && e.target.files.length > 0) {
             var fichier = e.target.files[0];
-            DotNet.invokeMethodAsync("zenlanix", "xxx", URL.createObjectURL(fichier), fichier.name);
+            DotNet.invokeMethodAsync("zenlanix", "inputvideochanged", URL.createObjectURL(fichier), fichier.name);
             e.target.value = "";
         } else if (e.target.id === "colorpicker") {
             DotNet.invokeMethodAsync("zenlanix", "inputcolorchanged", e.target.value, couleurslot);
