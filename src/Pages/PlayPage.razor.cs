@@ -182,7 +182,7 @@ inputmasque = (global::Microsoft.AspNetCore.Components.Forms.InputFile)__value; 
                 __builder2.AddMarkupContent(105, "\r\n                                                ");
                 __builder2.OpenElement(106, "button");
                 __builder2.AddAttribute(107, "class", "dropdown-item");
-                __builder2.AddAttribute(108, "onclick", (System.Action)(() => uploadjwk()));
+                __builder2.AddAttribute(108, "onclick", (System.Action)(() => savejwk()));
                 __builder2.AddAttribute(109, "b-mdd9oraces");
                 __builder2.AddContent(110, "sauvegarder ");
                 __builder2.CloseElement();
@@ -1027,7 +1027,7 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
             js.InvokeVoidAsync("triggerClick", new object[] { inputmasque.Element });
 
         }
-        async private void uploadjwk()
+        async private void savejwk()
         {
             string f = "zenlanix";
             // The saved file takes the video name up to its first dot, so "clip.final.mp4" gives
