@@ -1003,7 +1003,7 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
                 Ligne.onselect = ligneselectionchanged;
                 com.masquesidebar = true;
                 com.hidenavmenu = true;
-                com.notifiernavemenu();
+                com.notifiernavmenu();
                 com.notifierlayout();
                 StateHasChanged();
             }

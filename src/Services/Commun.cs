@@ -11,7 +11,7 @@ namespace zenlanix.Services
         public event Action? OnChangelayout;
         private void NotifyStateChangednavmenu() => OnChangenavmenu?.Invoke();
         private void NotifyStateChangedlayout() => OnChangelayout?.Invoke();
-        public void notifiernavemenu()
+        public void notifiernavmenu()
         {
             NotifyStateChangednavmenu();
         }
