@@ -934,10 +934,10 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
             
            int innerheight = await js.InvokeAsync<int>("getinnerHeight");
            int innerwidth = await js.InvokeAsync<int>("getinnerWidth");
-            int demivheight = await js.InvokeAsync<int>("getoffsetheight", "tablecreation");
+            int tableheight = await js.InvokeAsync<int>("getoffsetheight", "tablecreation");
             // d is the window height left below the creation table. The video has to fit in that
             // space.
-            int d = innerheight - demivheight;
+            int d = innerheight - tableheight;
             if (videoheight != 0 || videoheight != 0)
             {
                 double r = (double)videowidth / (double)videoheight;
