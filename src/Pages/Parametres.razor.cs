@@ -31,7 +31,7 @@ public class Parametres : ComponentBase
     {
         builder.AddMarkupContent(0, "<h3>Paramètres</h3>\r\n\r\n");
         builder.OpenComponent<EditForm>(1);
-        builder.AddAttribute(2, "Model", (object)formmodel);
+        builder.AddAttribute(2, "Model", formmodel);
         builder.AddAttribute(3, "ChildContent", (RenderFragment<EditContext>)(context => content =>
         {
             content.OpenElement(4, "Button");
@@ -98,10 +98,6 @@ public class Parametres : ComponentBase
         {
             return;
         }
-         JsonSerializerOptions options = new JsonSerializerOptions();
-        options.WriteIndented = true;
-        
-        ms.Position = 0;
         bool succeeded = true;
         try
         {

@@ -608,13 +608,12 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
         }
         async void loadjwk(InputFileChangeEventArgs e)
         {
-            var o = e.File;
             using var ms = new MemoryStream();
             try
             {
                 // Reading stops with an exception when the file exceeds 512000 bytes, and the
                 // file is then refused and changes nothing.
-                await using var fichier = o.OpenReadStream(512000);
+                await using var fichier = e.File.OpenReadStream(512000);
                 await fichier.CopyToAsync(ms);
             }
             catch (IOException)
@@ -622,9 +621,6 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
                 return;
             }
 
-            var c = new global::System.Text.Json.JsonSerializerOptions();
-            c.WriteIndented = true;
-            ms.Position = 0;
             bool has_succeeded = true;
             try
             {
@@ -827,10 +823,8 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
         }
         private async void dimvideomasque()
         {
-            int w = await js.InvokeAsync<int>("playerclientwidth");
-            videowidth = w;
-            w = await js.InvokeAsync<int>("playerclientheight");
-            videoheight = w;
+            videowidth = await js.InvokeAsync<int>("playerclientwidth");
+            videoheight = await js.InvokeAsync<int>("playerclientheight");
             if (videomasque != null)
             {
                 videomasque.width = videowidth;
@@ -938,10 +932,10 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
             // d is the window height left below the creation table. The video has to fit in that
             // space.
             int d = innerheight - tableheight;
-            if (videoheight != 0 || videoheight != 0)
+            if (videoheight != 0)
             {
-                double r = (double)videowidth / (double)videoheight;
-                double r2 = (double)innerwidth / (double)d;
+                double r = (double)videowidth / videoheight;
+                double r2 = (double)innerwidth / d;
                 // When the video is relatively wider than the free area, it takes the full window
                 // width. Otherwise its width is derived from the free height.
                 if (r > r2)
@@ -952,7 +946,7 @@ videomasque = (global::zenlanix.composantsrazor.Masque)__value; }
                 {
                     // Width from height and aspect ratio, scaled slightly down. With d = 500 and r
                     // = 16/9, this gives 0.992 × 888.9 ≈ 881.
-                    int w = (int)(0.992 * ((double)d * r));
+                    int w = (int)(0.992 * (d * r));
                     await js.InvokeVoidAsync("setwidth", htmlvideoref, w);
                 }
                 // The overlay is resized after the player so that it reads the player's new client

@@ -197,11 +197,10 @@ namespace zenlanix.composantsrazor
 		}
 		private int ytrait
 		{
-			get { double yc = this.ycentre;
-				double fs = this.fontsizepx;
+			get {
 				// The dashes sit below the centre by a font size over 2.2, e.g. 54 px gives about
 				// 24 px.
-				return (int)(yc + fs / 2.2); }
+				return (int)(this.ycentre + this.fontsizepx / 2.2); }
 		}
 		
 		private int hauteurlignepx => _hauteurligne;

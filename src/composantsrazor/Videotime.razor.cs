@@ -12,7 +12,7 @@ namespace zenlanix.composantsrazor
             set {
                 // Truncates to tenths: 12.37 becomes 12.3, and -0.05 becomes 0.
                 int tp = (int)(10 * value);
-                _time = ((double)tp / (double)10);
+                _time = (double)tp / 10;
                 this.StateHasChanged();
             }
         }

@@ -10,13 +10,8 @@ namespace zenlanix.helpers
     {
         public static T createfromjsonstream<T>(this Stream stream)
         {
-            var opts = new JsonSerializerOptions
-            {
-                WriteIndented = true
-            };
-            // WriteIndented has no effect when reading; the cast throws if the result cannot
-            // convert to T.
-            return (T)JsonSerializer.Deserialize(stream, typeof(T), opts);
+            // The cast throws if the result cannot convert to T.
+            return (T)JsonSerializer.Deserialize(stream, typeof(T));
         }
     }
 }
