@@ -45,7 +45,7 @@ public class Parametres : ComponentBase
             content.AddAttribute(11, "class", "bg-black");
             content.AddAttribute(12, "id", "settingsio");
             content.AddAttribute(13, "OnChange", EventCallback.Factory.Create<InputFileChangeEventArgs>(this, new Action<InputFileChangeEventArgs>(loadfile)));
-            content.AddAttribute(14, "style", "display:non");
+            content.AddAttribute(14, "style", "display:none");
             // Captures the hidden InputFile so ouvrir can reach its element; it stays null until
             // the first render.
             content.AddComponentReferenceCapture(15, value => inputsettings = (InputFile)value);
